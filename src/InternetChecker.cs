@@ -48,9 +48,11 @@ public class InternetChecker
         string html = GetHtmlFromUri("http://google.com");
         if (html == "")
         {
+            Debug.Log("No internet connection");
         }
         else if (html.Contains("schema.org/WebPage"))
         {
+            Debug.Log("Internet connection available");
         }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Newtonsoft1.Json;
+using Newtonsoft.Json;
 
 /// <summary>
 /// Shape of the usertotals reply; only the first entry of results is read when crediting the

@@ -2,8 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using UnityEngine.Networking;
-using Newtonsoft1.Json;
+using Newtonsoft.Json;
 
 /// <summary>
 /// Sends every network call of the SDK and routes each reply to a matching success or error
@@ -260,7 +259,7 @@ public class RestClient : MonoBehaviour
         {
             var app = OTOfferWallSettings.Instance.GetAppId();
             var userid = OTOfferWallSettings.Instance.GetUserId();
-            var url = "https://www.brilalia.com/api/missing";
+            var url = UrlBuilder.GetPostMissingURL(email, description, offerId, secondaryKey);
             WWWForm form = new WWWForm();
             form.headers["User-Agent"] = "BrilaLiaAndroidSdk";
             form.AddField("wU", secondaryKey);
@@ -286,7 +285,7 @@ public class RestClient : MonoBehaviour
     {
         var app = OTOfferWallSettings.Instance.GetAppId();
         var userId = OTOfferWallSettings.Instance.GetUserId();
-        var url = "https://www.brilalia.com/api/log_event";
+        var url = UrlBuilder.BASE_URL + "api/log_event";
         WWWForm form = new WWWForm();
         form.headers["User-Agent"] = "BrilaLiaAndroidSdk";
         form.AddField("app_id", app);

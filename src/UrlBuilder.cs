@@ -1,4 +1,4 @@
-using Newtonsoft1.Json;
+using Newtonsoft.Json;
 
 public class UrlBuilder
 {

@@ -1,0 +1,13 @@
+// Plain stand-in for Unity's Debug: logs go to the console.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Console.WriteLine(message);
+        }
+    }
+}
