@@ -57,10 +57,10 @@ public class OfferServer
             return refusal != null ? Reply(new { error_desc = refusal })
                 : Reply(new { status = "ok", appid = found["appid"], monetization_tool = request.Query["monetization_tool"].ToString() });
         });
-        MapApp(app, "/api", (request, found) => new
+        MapApp(app, "/api", (request, found) =>
         {
-            query = Query(request, found),
-            response = new { currency_name = found["currency_name"], offers_count = Offers(request).Count, offers = Offers(request) }
+            var offers = Offers(request);
+            return new { query = Query(request, found), response = new { currency_name = found["currency_name"], offers_count = offers.Count, offers } };
         });
         MapApp(app, "/api/offers_count", (request, found) => new
         {
