@@ -73,15 +73,19 @@ public class OfferServer
             response = new
             {
                 currency_name = found["currency_name"],
-                results = Completed(request, found).Select(record => new
+                results = Completed(request, found).Select(record =>
                 {
-                    timestamp = record["timestamp"],
-                    offer_name = FindOffer(record["offer_id"])?["offer_name"],
-                    offer_id = record["offer_id"],
-                    default_payout = FindOffer(record["offer_id"])?["payout"]?.ToString(),
-                    amount = record["amount"],
-                    click_status = record["click_status"],
-                    sec_token = record["sec_token"]
+                    var offer = FindOffer(record["offer_id"]);
+                    return new
+                    {
+                        timestamp = record["timestamp"],
+                        offer_name = offer?["offer_name"],
+                        offer_id = record["offer_id"],
+                        default_payout = offer?["payout"]?.ToString(),
+                        amount = record["amount"],
+                        click_status = record["click_status"],
+                        sec_token = record["sec_token"]
+                    };
                 })
             }
         });
