@@ -69,7 +69,7 @@ public class RestClient : MonoBehaviour
         InitSuccessSVActionErr += OnInitSVFail;
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         GetUserInfoAction -= OnGetUserInfoAction;
         GetOffersAction -= OnGetOffersAction;
@@ -201,8 +201,7 @@ public class RestClient : MonoBehaviour
     public void OnInitSVFail(string response)
     {
         Debug.Log("OnInitFail: " + response);
-        // Survey transport failures are reported through the offer wall callback.
-        DelegateController.Instance.OnInitFailOfferWall(response);
+        DelegateController.Instance.OnInitFailNonIncentWall(response);
     }
 
     public void OnUserCredited(string response)
@@ -252,11 +251,10 @@ public class RestClient : MonoBehaviour
     public void SendMissing(string email, string description, string offerId, string secondaryKey,
         List<Texture2D> textures)
     {
-        CallShowLoader();
-        // With no screenshots nothing is sent, yet the loader stays shown because it is only
-        // hidden by a reply.
+        // With no screenshots nothing is sent, and the loader is not shown.
         if (textures.Count > 0)
         {
+            CallShowLoader();
             var app = OTOfferWallSettings.Instance.GetAppId();
             var userid = OTOfferWallSettings.Instance.GetUserId();
             var url = UrlBuilder.GetPostMissingURL(email, description, offerId, secondaryKey);

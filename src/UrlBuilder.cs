@@ -1,4 +1,6 @@
-using Newtonsoft.Json;
+using System.Linq;
+using System.Net;
+using Newtonsoft.Json.Linq;
 
 public class UrlBuilder
 {
@@ -35,7 +37,6 @@ public class UrlBuilder
             show_html_tags = "0",
             v = "2.5"
         };
-        // Values are not URL-encoded, so a value with &, = or a space changes the query.
         var url = BASE_URL + GET_OFFER_PATH + ConvertToGetString(offerEntity);
         if (sdkType == SDKType.NON_INCENT_WALL)
         {
@@ -86,17 +87,13 @@ public class UrlBuilder
     }
 
     /// <summary>
-    /// Turns flat JSON into key=value pairs, for example {"a":"x","b":1} gives a=x&amp;b=1. Any
-    /// value holding a comma, colon, brace or quote gets mangled as well.
+    /// Turns flat JSON into key=value pairs with URL-encoded values, for example {"a":"x y","b":1}
+    /// gives a=x+y&amp;b=1.
     /// </summary>
     private static string ConvertToGetString(object entity)
     {
-        return JsonConvert.SerializeObject(entity, Formatting.None)
-            .Replace("{", "")
-            .Replace("}", "")
-            .Replace("\"", "")
-            .Replace(":", "=")
-            .Replace(",", "&");
+        return string.Join("&", JObject.FromObject(entity).Properties()
+            .Select(property => property.Name + "=" + WebUtility.UrlEncode(property.Value.ToString())));
     }
 
     public static string GetOffersCountURL(SDKType sdkType, string deviceGeneration)
@@ -151,7 +148,7 @@ public class UrlBuilder
         return BASE_URL + GET_USER_CREDITS_PATH +
                "secretkey=" + secretKey +
                "&appid=" + appId +
-               "&USER_ID=" + userid;
+               "&USER_ID=" + WebUtility.UrlEncode(userid);
     }
 
     public static string GetSecretKeyByType(SDKType sdkType)

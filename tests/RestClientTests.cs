@@ -98,7 +98,7 @@ public class RestClientTests : IClassFixture<ServerFixture>
         var posts = server.Posts.Count;
         client.SendMissing("a@b.c", "no coins", "3", "t-101-2", new List<Texture2D>());
         Assert.Equal(posts, server.Posts.Count);
-        Assert.Equal(new[] { "show" }, loader);
+        Assert.Empty(loader);
     }
 
     [Fact]

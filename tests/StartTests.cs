@@ -46,6 +46,9 @@ public class StartTests : IClassFixture<ServerFixture>
     {
         RestClient.Instance.GetInitToolStatus("k101-demo", "101", (int) SDKType.SURVEYS);
         RestClient.Instance.GetInitToolStatus("wrong", "101", (int) SDKType.SURVEYS);
-        Assert.Equal(new[] { "NI ok", "NI fail: wrong secret key" }, events);
+        UrlBuilder.BASE_URL = "http://127.0.0.1:1/";
+        RestClient.Instance.GetInitToolStatus("k101-demo", "101", (int) SDKType.SURVEYS);
+        Assert.Equal(new[] { "NI ok", "NI fail: wrong secret key" }, events.GetRange(0, 2));
+        Assert.StartsWith("NI fail: Connection refused", events[2]);
     }
 }

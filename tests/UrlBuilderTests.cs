@@ -31,4 +31,13 @@ public class UrlBuilderTests
         Assert.Equal("http://127.0.0.1:5080/api/register_impression?secretkey=ow-key&USER_ID=ow-user&appid=1",
             UrlBuilder.GetImpressionsUrl("7", SDKType.OFFER_WALL));
     }
+
+    [Fact]
+    public void UserAndDeviceValuesAreEncoded()
+    {
+        OTOfferWallSettings.Instance.Initialize("1", "ow-key", "a b&c=d:e,f");
+        Assert.Contains("?USER_ID=a+b%26c%3Dd%3Ae%2Cf&appid=1&", UrlBuilder.GetOffersUrl(SDKType.OFFER_WALL, "x&y"));
+        Assert.Contains("&device=x%26y&", UrlBuilder.GetOffersUrl(SDKType.OFFER_WALL, "x&y"));
+        Assert.EndsWith("&USER_ID=a+b%26c%3Dd%3Ae%2Cf", UrlBuilder.GetCreditsUrl(SDKType.OFFER_WALL));
+    }
 }
