@@ -212,9 +212,9 @@ public class RestClient : MonoBehaviour
             AdCreditResult adCreditResult = JsonConvert.DeserializeObject<AdCreditResult>(response);
             // Only results[0] is used; an empty list throws. new_amount is passed as the first
             // value and total_amount as the second, for example "5" and "120" give 5f and 120f.
-            var totalAmount = float.Parse(adCreditResult.response.results[0].new_amount);
+            var newAmount = float.Parse(adCreditResult.response.results[0].new_amount);
             var totalEarned = float.Parse(adCreditResult.response.results[0].total_amount);
-            DelegateController.Instance.OnOfferWallCredited(totalAmount, totalEarned);
+            DelegateController.Instance.OnOfferWallCredited(newAmount, totalEarned);
         }
     }
 
